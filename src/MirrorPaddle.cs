@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class MirrorPaddle : MonoBehaviour {
+
+	// Use this for initialization
+	public void Start () {
+	
+	}
+	/// <summary>
+	/// Shows the mirror and hides it after timeActive seconds. Each call schedules its own hide.
+	/// </summary>
+	public void activateMirror(float timeActive) {
+		gameObject.SetActive (true);
+		Invoke ("deactivateMirror", timeActive);				
+	}
+	public void deactivateMirror() {
+		gameObject.SetActive (false);
+
+	}
+}
