@@ -90,7 +90,7 @@ static class Program
 			if (!shown.TryGetValue(t, out string text) || text != t.text)
 			{
 				shown[t] = t.text;
-				if (t.text != "") Console.WriteLine($"{Now} {t.name}: {Flat(t.text)}");
+				if (t.text != "") Console.WriteLine($"{Now} {t.name} \"{Flat(t.text)}\"");
 			}
 	}
 
@@ -102,7 +102,8 @@ static class Program
 			Vector3 d = p.transform.position - p.transform.parent.parent.position;
 			return $"{(Math.Atan2(d.y, d.x) * 180 / Math.PI + 360) % 360:F0}°";
 		});
-		Console.WriteLine($"{Now} hearts {string.Join(" ", hearts)} | asteroids {GameObject.FindGameObjectsWithTag("Astroid").Length}," +
+		IEnumerable<string> targets = Object.FindObjectsOfType<AstroidController>().Select(a => a.target ? a.target.name : "none");
+		Console.WriteLine($"{Now} hearts {string.Join(" ", hearts)} | asteroids {targets.Count()}" + (targets.Any() ? $" (to {string.Join(", ", targets)})," : ",") +
 			$" pickups {GameObject.FindGameObjectsWithTag("Powerup").Length} | paddles at {string.Join(" ", paddles)}" + (Time.timeScale == 0 ? " | paused" : ""));
 	}
 }

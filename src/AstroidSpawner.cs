@@ -77,7 +77,7 @@ public class AstroidSpawner : MonoBehaviour
 
 	void End()
 	{
-		ScoreManager.Instance.EndLevel();
+		ScoreManager.Instance.StartCoroutine(ScoreManager.Instance.EndLevel());
 	}
 
 	void Spawn(SpawnUnit unit)

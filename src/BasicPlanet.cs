@@ -152,7 +152,8 @@ public class BasicPlanet : GravitationalBody
 
 		if (ScoreManager.Instance)
 		{
-			ScoreManager.Instance.StartCoroutine(ScoreManager.Instance.GameOver(0));
+			AstroidSpawner spawner = FindObjectOfType<AstroidSpawner>();
+			ScoreManager.Instance.StartCoroutine(ScoreManager.Instance.GameOver(spawner ? spawner.currentLevel : 0));
 		}
 
 		ScreenShake.Instance.Shake(10,3);
@@ -180,6 +181,7 @@ public class BasicPlanet : GravitationalBody
 			if (ScreenShake.Instance)
 				ScreenShake.Instance.Shake(0.1f,2);
 
+			OffscreenPointerManager.Instance.RemoveAstroid(other.gameObject);
 			Destroy(other.gameObject);
 
 			if (ScoreManager.Instance)

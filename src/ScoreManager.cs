@@ -98,17 +98,16 @@ public class ScoreManager : MonoBehaviour {
     {
 
         // Show highscore
-        if (IsHighscore())
-        {
-            // announceText is dereferenced here before the null check below.
-            announceText.text = "New Highscore: " + CurrentScore;
-        }
-        else
-        {
-            announceText.text = "Great! Score: " + CurrentScore + " - Highscore: " + Highscore;
-        }
         if(announceText)
         {
+            if (IsHighscore())
+            {
+                announceText.text = "New Highscore: " + CurrentScore;
+            }
+            else
+            {
+                announceText.text = "Great! Score: " + CurrentScore + " - Highscore: " + Highscore;
+            }
             announceText.CrossFadeAlpha(0, 0.0f, true);
             announceText.CrossFadeAlpha(1, 0.5f, true);
             yield return new WaitForSeconds(4);
@@ -168,17 +167,16 @@ public class ScoreManager : MonoBehaviour {
             multiplierText.CrossFadeColor(new Color(200, 200, 200), 0.5f, true, false);
             
         }
+        // Actually add score
+        this.CurrentScore += (baseScore * comboMultiplier);
+        this.lastHit = Time.time;
+
         if (scoreText)
         {
-            // Shows the score before this hit is added, so the display lags one hit.
             scoreText.text = "Score: " + _score;
             scoreText.CrossFadeColor(new Color(200, 20, 20), 0, true, false);
             scoreText.CrossFadeColor(new Color(200, 200, 200), 0.5f, true, false);
         }
-
-        // Actually add score
-        this.CurrentScore += (baseScore * comboMultiplier);
-        this.lastHit = Time.time;
     }
 
     void SaveScore()
