@@ -99,10 +99,7 @@ public class JobTests
 		float step = Angle(paddle, planet) - before;
 		Engine.Frame();
 		Assert.Equal(step * 0.99f, Angle(paddle, planet) - before - step, 3);
-		Input.SetKey(KeyCode.A, true);
-		before = Angle(paddle, planet);
-		Engine.Frame();
-		Assert.Equal(-2, Angle(paddle, planet) - before, 3);
+		Assert.Equal(-2, Turn(KeyCode.A), 3);
 		Assert.Equal(9, (paddle.position - planet.position).magnitude, 3);
 	}
 
@@ -166,7 +163,7 @@ public class JobTests
 	public void J07_PickupsGiveTheirPowerToEveryPaddleOfThePlanet()
 	{
 		AstroidSpawner spawner = Quiet("endless_mode");
-		Transform paddle = Find<ScalePaddle>().transform, planet = Find<BasicPlanet>().transform;
+		Transform paddle = Find<ScalePaddle>().transform;
 		MirrorPaddle mirror = Find<PivotPaddle>().mirror;
 		Dictionary<Power, string> sprites = new Dictionary<Power, string> {
 			[Power.POWERUP_PADDLE_MIRROR] = "powerup_mirror", [Power.POWERUP_PADDLE_LARGER] = "powerup_paddle_larger",
@@ -183,12 +180,6 @@ public class JobTests
 			pickup.transform.position = new Vector3(5.2f, 0);
 			Until(() => !pickup);
 		}
-		float Turn()
-		{
-			float before = Angle(paddle, planet);
-			Tap(KeyCode.D);
-			return Angle(paddle, planet) - before;
-		}
 		Send(Power.POWERUP_PADDLE_MIRROR);
 		Send(Power.POWERUP_PADDLE_LARGER);
 		Assert.True(mirror.gameObject.activeSelf);
@@ -199,12 +190,12 @@ public class JobTests
 		Send(Power.POWERUP_PADDLE_SMALLER);
 		Send(Power.POWERUP_PADDLE_FASTER);
 		Assert.Equal(0.8f, paddle.localScale.x, 4);
-		Assert.Equal(3, Turn(), 2);
+		Assert.Equal(3, Turn(KeyCode.D), 2);
 		Engine.Run(10);
 		Assert.Equal(1, paddle.localScale.x, 4);
-		Assert.Equal(2, Turn(), 2);
+		Assert.Equal(2, Turn(KeyCode.D), 2);
 		Send(Power.POWERUP_PADDLE_SLOWER);
-		Assert.Equal(1.5f, Turn(), 2);
+		Assert.Equal(1.5f, Turn(KeyCode.D), 2);
 	}
 
 	[Fact]

@@ -63,6 +63,15 @@ static class Play
 		return body;
 	}
 
+	/// <summary>Degrees that the (first) paddle turns counter-clockwise around its planet while the key is tapped.</summary>
+	public static float Turn(KeyCode key)
+	{
+		Transform paddle = Find<ScalePaddle>().transform, planet = Find<BasicPlanet>().transform;
+		float before = Angle(paddle, planet);
+		Tap(key);
+		return ((Angle(paddle, planet) - before) % 360 + 540) % 360 - 180;
+	}
+
 	/// <summary>Degrees counter-clockwise from the x axis, of t around the centre.</summary>
 	public static float Angle(Transform t, Transform centre)
 	{
