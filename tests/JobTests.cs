@@ -407,7 +407,9 @@ public class JobTests
 		rotation.speed = 90;
 		Text text = g.AddComponent<Text>();
 		text.text = "Wave {0}";
-		g.AddComponent<ArbitraryNumberReplacer>().targetText = text;
+		ArbitraryNumberReplacer replacer = g.AddComponent<ArbitraryNumberReplacer>();
+		replacer.targetText = text;
+		replacer.maxTime = 0.1f;
 		g.SetActive(true);
 		HashSet<string> numbers = new HashSet<string>();
 		HashSet<float> intensities = new HashSet<float>();
