@@ -52,7 +52,7 @@ static class Program
 				return 0;
 			}
 			if (level == "menu" && !Press(args)) return 0;
-			if (Object.FindObjectOfType<ScoreManager>()) mode = Object.FindObjectOfType<ScoreManager>().mode;
+			mode = Object.FindObjectOfType<ScoreManager>()?.mode ?? mode;
 		}
 		Console.WriteLine($"{Now} 300 s have passed");
 		return 0;

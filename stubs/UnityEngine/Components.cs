@@ -12,9 +12,8 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float mass = 1;
 		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) =>
-			velocity = velocity + force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1);
+			velocity = velocity + force * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1);
 	}
 
 	public class Collision2D
