@@ -21,7 +21,7 @@ public class AstroidController : Touchable
 		spriteRenderer.sprite = ResourceManager.GetSpriteResource("Astroids_" + Random.Range(0,13));
 		if (size <= 0) 
 		{
-
+			size = Random.Range(minSize, maxSize);
 			transform.localScale = Vector3.one * size;
 		}
 		OffscreenPointerManager.Instance.AddAstroid(gameObject);

@@ -7,10 +7,11 @@ public class MirrorPaddle : MonoBehaviour {
 	
 	}
 	/// <summary>
-	/// Shows the mirror and hides it after timeActive seconds. Each call schedules its own hide.
+	/// Shows the mirror and hides it after timeActive seconds. Each call replaces the pending hide.
 	/// </summary>
 	public void activateMirror(float timeActive) {
 		gameObject.SetActive (true);
+		CancelInvoke ("deactivateMirror");
 		Invoke ("deactivateMirror", timeActive);				
 	}
 	public void deactivateMirror() {

@@ -70,14 +70,16 @@ public class PivotPaddle : MonoBehaviour {
     private void upSpeed()
     {
         currentSpeedSetting *= upSpeedMultiplication;
-        // Each call schedules its own reset, so two pickups stack (100 * 1.5 * 1.5 = 225) and the
-        // first reset returns straight to the standard speed.
+        // Two pickups stack (100 * 1.5 * 1.5 = 225); each call replaces the pending reset, which
+        // returns straight to the standard speed.
+        CancelInvoke("resetSpeed");
         Invoke("resetSpeed", speedTimeActive);
     }
 
     private void downSpeed()
     {
         currentSpeedSetting *= downSpeedMultiplication;
+        CancelInvoke("resetSpeed");
         Invoke("resetSpeed", speedTimeActive);
     }
 

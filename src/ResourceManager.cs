@@ -3,9 +3,8 @@ using UnityEngine;
 public static class ResourceManager {
     static public Sprite GetSpriteResource(string resourceName)
     {
-        // Loads every asset under Resources/Textures on each call; returns null if no name matches
-        // or the match is not a Sprite.
-        Object[] resources = Resources.LoadAll("Textures");
+        // Loads every sprite under Resources/Textures on each call; returns null if no name matches.
+        Object[] resources = Resources.LoadAll("Textures", typeof(Sprite));
         foreach (var input in resources)
         {
             if (input.name == resourceName)

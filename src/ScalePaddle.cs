@@ -17,17 +17,19 @@ public class ScalePaddle : MonoBehaviour
 
     /// <summary>
     /// Scales from the stored original, not the current scale, so repeated pickups never compound;
-    /// but an earlier scheduled reset can end a newer effect early.
+    /// a newer effect replaces the pending reset.
     /// </summary>
     public void shrinkScale(float timeActive)
     {
         transform.localScale = standardScale * shrinkMultiplication;
+        CancelInvoke("normalScale");
         Invoke("normalScale", timeActive);
     }
 
     public void growScale(float timeActive)
     {
         transform.localScale = standardScale * growMultiplication;
+        CancelInvoke("normalScale");
         Invoke("normalScale", timeActive);
     }
 

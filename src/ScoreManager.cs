@@ -25,6 +25,7 @@ public class ScoreManager : MonoBehaviour {
 
     // Score control
     private int _score;
+    private bool _beatHighscore;
     public int CurrentScore
     {
         get
@@ -39,6 +40,7 @@ public class ScoreManager : MonoBehaviour {
             if(_score > Highscore)
             {
                 Highscore = value;
+                _beatHighscore = true;
             }
         }
     }
@@ -89,9 +91,8 @@ public class ScoreManager : MonoBehaviour {
 
     public bool IsHighscore()
     {
-        // Uses >= because CurrentScore already updates Highscore, so a new record is always equal
-        // to it.
-        return CurrentScore >= Highscore;
+        // CurrentScore already updates Highscore, so a new record is remembered when it is beaten.
+        return _beatHighscore;
     }
 
     public IEnumerator EndLevel()
@@ -162,9 +163,8 @@ public class ScoreManager : MonoBehaviour {
         if(multiplierText)
         {
             multiplierText.text = comboMultiplier + "x";
-            // Color takes 0-1 channels, so these values clamp to a near white or red.
-            multiplierText.CrossFadeColor(new Color(200, 20, 20), 0, true, false);
-            multiplierText.CrossFadeColor(new Color(200, 200, 200), 0.5f, true, false);
+            multiplierText.CrossFadeColor(new Color32(200, 20, 20, 255), 0, true, false);
+            multiplierText.CrossFadeColor(new Color32(200, 200, 200, 255), 0.5f, true, false);
             
         }
         // Actually add score
@@ -174,8 +174,8 @@ public class ScoreManager : MonoBehaviour {
         if (scoreText)
         {
             scoreText.text = "Score: " + _score;
-            scoreText.CrossFadeColor(new Color(200, 20, 20), 0, true, false);
-            scoreText.CrossFadeColor(new Color(200, 200, 200), 0.5f, true, false);
+            scoreText.CrossFadeColor(new Color32(200, 20, 20, 255), 0, true, false);
+            scoreText.CrossFadeColor(new Color32(200, 200, 200, 255), 0.5f, true, false);
         }
     }
 
@@ -201,8 +201,8 @@ public class ScoreManager : MonoBehaviour {
         if (multiplierText)
         {
             multiplierText.text = comboMultiplier + "x";
-            multiplierText.CrossFadeColor(new Color(200, 20, 20), 0, true, false);
-            multiplierText.CrossFadeColor(new Color(200, 200, 200), 0.5f, true, false);
+            multiplierText.CrossFadeColor(new Color32(200, 20, 20, 255), 0, true, false);
+            multiplierText.CrossFadeColor(new Color32(200, 200, 200, 255), 0.5f, true, false);
 
         }
     }

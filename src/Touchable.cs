@@ -72,7 +72,7 @@ public abstract class Touchable : MonoBehaviour
             // Brakes sideways velocity at slowDown per second so bodies fall inward instead of
             // orbiting.
             Vector2 verticalVector = Vector3.Project(rigidbody2d.velocity, Perpendicular(forceVector));
-            rigidbody2d.velocity = rigidbody2d.velocity - verticalVector.normalized * slowDown * Time.fixedDeltaTime;
+            rigidbody2d.velocity = rigidbody2d.velocity - Vector2.ClampMagnitude(verticalVector, slowDown * Time.fixedDeltaTime);
         }
     }
 

@@ -58,7 +58,7 @@ public class JobTests
 		Until(() => announce.text == "Level 2");
 		Assert.Equal(2, Object.FindObjectsOfType<AstroidController>().Length);
 		Until(() => announce.text != "Level 2");
-		Assert.Equal("New Highscore: 0", announce.text);
+		Assert.Equal("Great! Score: 0 - Highscore: 0", announce.text);
 		Until(() => Application.loadedLevelName == "menu");
 	}
 

@@ -37,13 +37,13 @@ public class RuleTests
 	{
 		Quiet("endless_mode");
 		ScoreManager score = Find<ScoreManager>();
+		PlayerPrefs.SetInt("endless_highscore", 1000);
 		score.Score(100);
 		score.Score(100);
 		Engine.Run(score.comboTimeout + 0.1f);
 		score.Score(100);
 		Assert.Equal(1, score.comboMultiplier);
 		Assert.Equal(400, score.CurrentScore);
-		PlayerPrefs.SetInt("endless_highscore", 1000);
 		PlayerPrefs.SetInt("endless_score_0", 50);
 		score.StartCoroutine(score.EndLevel());
 		Assert.Equal("Great! Score: 400 - Highscore: 1000", score.announceText.text);

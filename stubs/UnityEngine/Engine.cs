@@ -345,12 +345,12 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		/// <summary>A Sprite for each file under Resources/path beside the program, named by its file name.</summary>
-		public static Object[] LoadAll(string path)
+		/// <summary>A Sprite for each file under Resources/path beside the program, named by its file name, if of that type.</summary>
+		public static Object[] LoadAll(string path, Type type)
 		{
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", path);
 			return !Directory.Exists(dir) ? new Object[0] : Directory.GetFiles(dir, "*", SearchOption.AllDirectories)
-				.Select(f => (Object)new Sprite { name = Path.GetFileNameWithoutExtension(f) }).ToArray();
+				.Select(f => (Object)new Sprite { name = Path.GetFileNameWithoutExtension(f) }).Where(type.IsInstanceOfType).ToArray();
 		}
 	}
 

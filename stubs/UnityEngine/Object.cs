@@ -148,6 +148,7 @@ namespace UnityEngine
 		/// <summary>Calls the method of that name after time seconds of scaled time.</summary>
 		public void Invoke(string methodName, float time) =>
 			Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time });
+		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
 		public static void print(object message) => Debug.Log(message);
 	}
 
