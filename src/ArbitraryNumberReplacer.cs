@@ -18,7 +18,6 @@ public class ArbitraryNumberReplacer : MonoBehaviour {
 		original = targetText.text;
 		RandomNumberizor();
 		StartCoroutine(RandomNumberChanger());
-		string oldText = targetText.text;
 	}
 
 	private void RandomNumberizor()

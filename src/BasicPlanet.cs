@@ -144,7 +144,6 @@ public class BasicPlanet : GravitationalBody
 		yield return new WaitForSeconds(time);
 		renderers[0].material.SetColor("_EmissionColor", defaultColor);
 		renderers[1].material.SetColor("_OutlineColor", defaultColor);
-		Color ogColor;
 	}
 
 	public void Die()

@@ -33,7 +33,6 @@ public class MultiplayerPaddle : MonoBehaviour
 			
 			if (astroid != null) 
 			{
-				Transform target = astroid.target;
 				foreach (Transform t in planets) 
 				{
 					

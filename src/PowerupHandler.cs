@@ -67,8 +67,7 @@ public class PowerupHandler : Touchable {
     {
         Array values = Enum.GetValues(typeof(powerlist));
         // Random.Range with ints excludes the maximum, so every enum value is equally likely.
-        powerlist type = (powerlist)values.GetValue(UnityEngine.Random.Range(0, values.Length));
-        return type;
+        return (powerlist)values.GetValue(UnityEngine.Random.Range(0, values.Length));
     }
 
     public powerlist GetPowerType()

@@ -15,9 +15,8 @@ public class ScoreManager : MonoBehaviour {
         {
             if (_instance == null)
             {
-                // Instance is null, create a new game object and attach script to test
-                GameObject test = new GameObject("ScoreManager");
-                _instance = test.AddComponent<ScoreManager>();
+                // Instance is null, create a new game object and attach the script to it
+                _instance = new GameObject("ScoreManager").AddComponent<ScoreManager>();
             }
             return _instance;
         }
