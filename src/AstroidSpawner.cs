@@ -83,7 +83,7 @@ public class AstroidSpawner : MonoBehaviour
 	void Spawn(SpawnUnit unit)
 	{
 			
-			Touchable astro = (Touchable) Instantiate(unit.spawnable);
+			Touchable astro = Instantiate(unit.spawnable);
 
 			// The point is measured from the world origin, not from the spawner: angle 90 and
 			// distance 60 give (0, 60).

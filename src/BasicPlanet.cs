@@ -46,9 +46,9 @@ public class BasicPlanet : GravitationalBody
     {
         // Arc length of the paddle, degrees converted to radians times radius: 5 degrees on radius
         // 5 gives about 0.436.
-        get { return 0.017453292f * PlayerDegrees *  Radius; }
+        get { return Mathf.Deg2Rad * PlayerDegrees *  Radius; }
         // Inverse of the getter: 0.436 on radius 5 gives back 5 degrees.
-        set { _playerDegrees = 57.29578f * (value/ Radius); }
+        set { _playerDegrees = Mathf.Rad2Deg * (value/ Radius); }
     }
 
     public int Health

@@ -41,7 +41,7 @@ public class HighscoreDrawer : MonoBehaviour
 		for (int i = 0; i < amount; i++)
 		{
 			
-			GameObject cur = (GameObject)Instantiate(scoreItem);
+			GameObject cur = Instantiate(scoreItem);
 			cur.GetComponent<RectTransform>().SetParent(scoreList,false);
 
 			cur.GetComponentInChildren<Text>().text = "Score:\t" + gripps[i] + "\nMode:\t" + mode;
