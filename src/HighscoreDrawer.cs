@@ -27,16 +27,16 @@ public class HighscoreDrawer : MonoBehaviour
 			Destroy(sp);
 		}
 
-		int[] gripps = GetAllScores(mode);
+		int[] scores = GetAllScores(mode);
 		// Sort followed by reverse gives descending order, highest score first.
-		Array.Sort(gripps);
+		Array.Sort(scores);
 
-		Array.Reverse(gripps);
+		Array.Reverse(scores);
 
 
 
-		if (gripps.Length < amount)
-			amount = gripps.Length;
+		if (scores.Length < amount)
+			amount = scores.Length;
 
 		for (int i = 0; i < amount; i++)
 		{
@@ -44,7 +44,7 @@ public class HighscoreDrawer : MonoBehaviour
 			GameObject cur = Instantiate(scoreItem);
 			cur.GetComponent<RectTransform>().SetParent(scoreList,false);
 
-			cur.GetComponentInChildren<Text>().text = "Score:\t" + gripps[i] + "\nMode:\t" + mode;
+			cur.GetComponentInChildren<Text>().text = "Score:\t" + scores[i] + "\nMode:\t" + mode;
 
 		}
 

@@ -94,14 +94,14 @@ public class OffscreenPointerManager : MonoBehaviour
 		} 
 		else 
 		{
-			foreach(GameObject target in targetPointers)
+			foreach(GameObject pointer in targetPointers)
 			{
-				if (!target.activeInHierarchy) 
+				if (!pointer.activeInHierarchy) 
 				{
-					target.SetActive(true);
+					pointer.SetActive(true);
 					// Dictionary.Add throws on a duplicate key, so a deactivated pointer must
 					// always have been removed from the map.
-					targetAstroidRelation.Add(target,astroid);
+					targetAstroidRelation.Add(pointer,astroid);
 					break;
 				}
 			}
@@ -122,9 +122,9 @@ public class OffscreenPointerManager : MonoBehaviour
 		// map changes, so it is never modified during enumeration.
 		foreach(GameObject key in targetAstroidRelation.Keys)
 		{
-			GameObject indicator;
-			targetAstroidRelation.TryGetValue(key,out indicator);
-			if (indicator != null && indicator == astroid) 
+			GameObject trackedAstroid;
+			targetAstroidRelation.TryGetValue(key,out trackedAstroid);
+			if (trackedAstroid != null && trackedAstroid == astroid) 
 			{
 				// Unity's bool conversion skips a pointer object that was already destroyed.
 				if(key)
